@@ -196,6 +196,20 @@ namespace LANNOTRA
             frm9KDO.pac_GetModulePowerOnEnStatus(6, ref enStatus);
             Assert.Equal(2, enStatus);
             Assert.False(Dialog.Find<Button>(form, "btnPowerOn").Enabled);
+
+            // Opened again as a module with DI as well, it shows what the module holds.
+            frm9KDO reopened = new frm9KDO(Dialog.Slot("9055", 6, 8, 16));
+            try
+            {
+                typeof(Form).GetMethod("OnLoad", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(reopened, new object[] { EventArgs.Empty });
+                Assert.Equal("00000011h", Dialog.Find<Label>(reopened, "lbPowerHex").Text);
+                Assert.Equal("00000011h", Dialog.Find<Label>(reopened, "lbSafeHex").Text);
+                Assert.Equal(2, Dialog.Find<ComboBox>(reopened, "cboPowerOn").SelectedIndex);
+            }
+            finally
+            {
+                reopened.Close();
+            }
         }
 
         [Fact]

@@ -651,10 +651,10 @@ namespace LANNOTRA
                 if (gIO.module.diCh == 0)
                 {
                     tb.TabPages.RemoveAt(0);
-                    GetPowerONEn();
-                    LoadPO();
-                    LoadSafe();
                 }
+                GetPowerONEn();
+                LoadPO();
+                LoadSafe();
             }
         }
         private void frm9KDO_Activated(object sender, System.EventArgs e)
