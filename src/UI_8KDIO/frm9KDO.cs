@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using PACNET;
-using LANNOTRA;
 using System.Runtime.InteropServices;
 namespace LANNOTRA
 {
@@ -511,8 +510,8 @@ namespace LANNOTRA
             InitializeComponent();
             gIO = io;
             slotIndex = io.slotLocate;
-            if (gIO.module.diCh > 0) InitDI((int)gIO.module.diCh);
-            if (gIO.module.doCh > 0) InitDO((int)gIO.module.doCh);
+            if (gIO.module.diCh > 0) InitDI(gIO.module.diCh);
+            if (gIO.module.doCh > 0) InitDO(gIO.module.doCh);
 
         }
         private Label[] lbDI;
@@ -527,12 +526,9 @@ namespace LANNOTRA
             {
                 int w, h, p, w2;
                 w = 40; h = 18; p = 15; w2 = 25;
-                int diStartX, diStartY;
-                diStartX = 50;
 
                 lbDI = new Label[diCh];
 
-                diStartY = 220;
                 if (diCh == 0)
                 {
                     lbReadDI.Visible = false;
@@ -619,18 +615,15 @@ namespace LANNOTRA
         }
         void DOButtonHandler(object sender, EventArgs e)
         {
-            short err = 0;
-            short idx = 0;
             short bit = 0;
             UInt32 lValue;
-            short enStatus=0 ;
             bit = Convert.ToInt16(((CheckBox)sender).Name.Substring(2));
 
             doBit[bit] = (byte)(1 - doBit[bit]);
 
             //write DO out
-            lValue = Utility.BitToLong(doBit, (int)gIO.module.doCh);
-            PACNET.PAC_IO.WriteDO(hPort, slotIndex, (Int32)gIO.module.doCh, lValue);
+            lValue = Utility.BitToLong(doBit, gIO.module.doCh);
+            PACNET.PAC_IO.WriteDO(hPort, slotIndex, gIO.module.doCh, lValue);
 
         }
         private void frm9KDO_Load(object sender, System.EventArgs e)
@@ -714,8 +707,8 @@ namespace LANNOTRA
             Byte[] diArray = new Byte[gIO.module.diCh];
             if (gIO.module.doCh > 0)
             {
-                PACNET.PAC_IO.ReadDO(hPort, slotIndex, (Int32)gIO.module.doCh, ref lValue);
-                bitArray = Utility.ToBitArray(lValue, (int)gIO.module.doCh);
+                PACNET.PAC_IO.ReadDO(hPort, slotIndex, gIO.module.doCh, ref lValue);
+                bitArray = Utility.ToBitArray(lValue, gIO.module.doCh);
                 doBit = bitArray;
                 lbDOHex.Text = String.Format("{0:X8}h", lValue);
                 lbDODeci.Text = String.Format("{0}", lValue);
@@ -732,8 +725,8 @@ namespace LANNOTRA
 
             if (gIO.module.diCh > 0)
             {
-                PACNET.PAC_IO.ReadDI(hPort, slotIndex, (Int32)gIO.module.diCh, ref diValue);
-                diArray = Utility.ToBitArray(diValue, (int)gIO.module.diCh);
+                PACNET.PAC_IO.ReadDI(hPort, slotIndex, gIO.module.diCh, ref diValue);
+                diArray = Utility.ToBitArray(diValue, gIO.module.diCh);
                 lbDIHex.Text = String.Format("{0:X8}h", diValue);
                 lbDIDeci.Text = String.Format("{0:D10}", diValue);
                 for (int j = 0; j < gIO.module.diCh; j++)
@@ -759,7 +752,7 @@ namespace LANNOTRA
         }
         private void btnConfigWDT_Click(object sender, System.EventArgs e)
         {
-            Int32 um, ut;
+            Int32 um;
             Int32 wt;
             Int32 en;
 
@@ -772,23 +765,20 @@ namespace LANNOTRA
         }
         private void btnSafeValue_Click(object sender, System.EventArgs e)
         {
-            UInt32 lValue = 0;
-             PACNET.PAC_IO.WriteModuleSafeValueDO(hPort, gIO.slotLocate, (Int32)gIO.module.doCh, Convert.ToUInt32(lbDOHex.Text.Substring(0, 8), 16));
+             PACNET.PAC_IO.WriteModuleSafeValueDO(hPort, gIO.slotLocate, gIO.module.doCh, Convert.ToUInt32(lbDOHex.Text.Substring(0, 8), 16));
             LoadSafe();
         }
         void LoadPO()
         {
             UInt32 lValue = 0;
-            UInt32 lChannelStatus = 0;
-            PACNET.PAC_IO.ReadModulePowerOnValueDO(hPort, gIO.slotLocate, (Int32)gIO.module.doCh, ref lValue);
+            PACNET.PAC_IO.ReadModulePowerOnValueDO(hPort, gIO.slotLocate, gIO.module.doCh, ref lValue);
             lbPowerDeci.Text = lValue.ToString();
             lbPowerHex.Text = lValue.ToString("X8") + "h";
         }
         void LoadSafe()
         {
             UInt32 lValue = 0;
-            UInt32 lChannelStatus = 0;
-            PACNET.PAC_IO.ReadModuleSafeValueDO(hPort, gIO.slotLocate, (Int32)gIO.module.doCh, ref lValue);
+            PACNET.PAC_IO.ReadModuleSafeValueDO(hPort, gIO.slotLocate, gIO.module.doCh, ref lValue);
             lbSafeDeci.Text = lValue.ToString();
             lbSafeHex.Text = lValue.ToString("X8") + "h";
         }
@@ -809,14 +799,14 @@ namespace LANNOTRA
         private void btnPowerOn_Click(object sender, System.EventArgs e)
         {
             //write DO out
-          PACNET.PAC_IO.WriteModulePowerOnValueDO(hPort, gIO.slotLocate, (Int32)gIO.module.doCh, Convert.ToUInt32(lbDOHex.Text.Substring(0,8), 16));
+          PACNET.PAC_IO.WriteModulePowerOnValueDO(hPort, gIO.slotLocate, gIO.module.doCh, Convert.ToUInt32(lbDOHex.Text.Substring(0,8), 16));
             LoadPO();
         }
         private void btnPowerOnType_Click(object sender, System.EventArgs e)
         {
             if (cboPowerOn.SelectedIndex > 0)
             {
-                PACNET.PAC_IO.WriteModulePowerOnValueDO(hPort, gIO.slotLocate, (Int32)gIO.module.doCh, Convert.ToUInt32(lbDOHex.Text.Substring(0, 8), 16));
+                PACNET.PAC_IO.WriteModulePowerOnValueDO(hPort, gIO.slotLocate, gIO.module.doCh, Convert.ToUInt32(lbDOHex.Text.Substring(0, 8), 16));
                 LoadPO();
             }
             pac_SetModulePowerOnEnStatus(slotIndex, (Int16)cboPowerOn.SelectedIndex);
