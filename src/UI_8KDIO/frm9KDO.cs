@@ -521,11 +521,11 @@ namespace LANNOTRA
         IntPtr hPort=IntPtr.Zero;
         private void InitDI(int diCh)
         {
-            Int16 LPF = 0;
+            Int16 lpfSwitch = 0;
             try
             {
-                int w, h, p, w2;
-                w = 40; h = 18; p = 15; w2 = 25;
+                int width, height, between, heightBetweenLines;
+                width = 40; height = 18; between = 15; heightBetweenLines = 25;
 
                 lbDI = new Label[diCh];
 
@@ -546,7 +546,7 @@ namespace LANNOTRA
                     txtLpf.Visible = true;
                     btnLpf.Visible = true;
                     lbDILpf.Visible = true;
-                    Platform.Read_DI_LPF_Switch(slotIndex, ref LPF);
+                    Platform.Read_DI_LPF_Switch(slotIndex, ref lpfSwitch);
                     Int16 v = 0;
                     Platform.Read_DI_LPF(slotIndex, ref v);
                     txtLpf.Text = v.ToString();
@@ -561,14 +561,14 @@ namespace LANNOTRA
                 for (int j = 0; j < diCh; j++)
                 {
                     lbDI[j] = new Label();
-                    lbDI[j].Width = w;
-                    lbDI[j].Height = h;
+                    lbDI[j].Width = width;
+                    lbDI[j].Height = height;
                     lbDI[j].Name = "DI" + j;
                     lbDI[j].Text = "CH:"+j;
                     lbDI[j].ForeColor = Color.White;
                     lbDI[j].BackColor = Color.DarkGreen;
                     this.tbDI.Controls.Add(lbDI[j]);
-                    lbDI[j].Location = new Point(20 + (j % 8 * (lbDI[j].Width + p)), lbDIHex.Top + lbDIHex.Height + 10 + (j / 8) * w2);
+                    lbDI[j].Location = new Point(20 + (j % 8 * (lbDI[j].Width + between)), lbDIHex.Top + lbDIHex.Height + 10 + (j / 8) * heightBetweenLines);
 
                 }
             }
@@ -582,8 +582,8 @@ namespace LANNOTRA
         {
             try
             {
-                int w, p, h, v;
-                w = 45; p = 15; h = 22; v = 28;
+                int width, between, height, heightBetweenLines;
+                width = 45; between = 15; height = 22; heightBetweenLines = 28;
 
                 doBit = new byte[doCh];
                 btnDO = new CheckBox[doCh];
@@ -596,12 +596,12 @@ namespace LANNOTRA
                 for (int j = 0; j < doCh; j++)
                 {
                     btnDO[j] = new CheckBox();
-                    btnDO[j].Width = w;
-                    btnDO[j].Height = h;
+                    btnDO[j].Width = width;
+                    btnDO[j].Height = height;
                     btnDO[j].Name = "DO" + j;
                     btnDO[j].Text = j.ToString();
                     btnDO[j].ForeColor = Color.Black;
-                    btnDO[j].Location = new Point(20 + (j % 8 * (btnDO[j].Width + p)), lbDOBit.Top + lbDOBit.Height + 10 + (j / 8) * v);
+                    btnDO[j].Location = new Point(20 + (j % 8 * (btnDO[j].Width + between)), lbDOBit.Top + lbDOBit.Height + 10 + (j / 8) * heightBetweenLines);
                     btnDO[j].Click += new EventHandler(this.DOButtonHandler);
                     this.tbDO.Controls.Add(btnDO[j]);
                 }

@@ -157,7 +157,7 @@ namespace LANNOTRA
 
 		private void InitDI(int diCh)
 		{			
-			short lpasw = 0;
+			short lpfSwitch = 0;
 			try
 			{
 				int iWidth, iBetween, iHeight, iHeightBetweenLines, iEach;
@@ -192,11 +192,11 @@ namespace LANNOTRA
 						this.lbDILpf.Location = new System.Drawing.Point(this.lbDIValue.Left + this.lbDIValue.Width + 20, this.lbDIValue.Top);
 						this.txtLpf.Location = new System.Drawing.Point(this.lbDILpf.Left + this.lbDILpf.Width + 10, this.lbDILpf.Top);
 						this.btnLpf.Location = new System.Drawing.Point(this.txtLpf.Left + this.txtLpf.Width + 10, this.lbDILpf.Top);
-						Platform.Read_DI_LPF_Switch(slotIndex, ref lpasw);
+						Platform.Read_DI_LPF_Switch(slotIndex, ref lpfSwitch);
 						short val = 0;
 						Platform.Read_DI_LPF(slotIndex, ref val);
 						this.txtLpf.Text = val.ToString(); 
-						if (lpasw == 0)
+						if (lpfSwitch == 0)
 						{
 							this.btnLpf.Enabled = true;
 						}
@@ -317,17 +317,17 @@ namespace LANNOTRA
 		{
 			uint valuesDO=0;
 			uint valuesDI=0;
-			byte [] temCh=new byte[gIO.module.doCh];
-			byte [] tempCh2=new byte[gIO.module.diCh];
+			byte [] bitArray=new byte[gIO.module.doCh];
+			byte [] diArray=new byte[gIO.module.diCh];
 			if(gIO.module.doCh > 0)
 			{	
 				valuesDO=Platform.i8KReadDO(slotIndex);
-				temCh=Utility.ToBitArray(valuesDO,gIO.module.doCh);
-				this.doBit=temCh;
+				bitArray=Utility.ToBitArray(valuesDO,gIO.module.doCh);
+				this.doBit=bitArray;
 				this.lbDOValue.Text=string.Format("{0:X8}h",valuesDO);	
 				for(int i=0; i<gIO.module.doCh;i++)
 				{
-					if(temCh[i]==1)
+					if(bitArray[i]==1)
 						btnDO[i].Checked=true;
 					else
 						btnDO[i].Checked=false;
@@ -336,11 +336,11 @@ namespace LANNOTRA
 			if(gIO.module.diCh > 0)
 			{	
 				valuesDI=Platform.i8KDI(slotIndex, gIO.module.diCh);
-				tempCh2=Utility.ToBitArray(valuesDI,gIO.module.diCh);
+				diArray=Utility.ToBitArray(valuesDI,gIO.module.diCh);
 				this.lbDIValue.Text=string.Format("{0:X8}",valuesDI);
 				for(int i=0; i<gIO.module.diCh;i++)
 				{
-					if(tempCh2[i]==1)
+					if(diArray[i]==1)
 					{
 						this.lbDI[i].ForeColor=System.Drawing.Color.Black;					
 						this.lbDI[i].BackColor = System.Drawing.Color.FromArgb(128,255,128);								
@@ -361,13 +361,13 @@ namespace LANNOTRA
 
 		private void btnLpf_Click(object sender, System.EventArgs e)
 		{
-			short lpasw = 0;
-			lpasw = System.Convert.ToInt16 (this.txtLpf.Text);
-			Platform.Set_DI_LPF (slotIndex, (ushort)lpasw);
+			short val = 0;
+			val = System.Convert.ToInt16 (this.txtLpf.Text);
+			Platform.Set_DI_LPF (slotIndex, (ushort)val);
 
-			lpasw = 0;
-			Platform.Read_DI_LPF (slotIndex, ref lpasw);
-			this.txtLpf.Text = lpasw.ToString();
+			val = 0;
+			Platform.Read_DI_LPF (slotIndex, ref val);
+			this.txtLpf.Text = val.ToString();
 		}
 	}// end of public class frm8KDIO
 }// end of namespace LANNOTRA
