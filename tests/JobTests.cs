@@ -56,7 +56,7 @@ namespace LANNOTRA
     public class PluginTests
     {
         [Fact]
-        public void J1_ExecuteOpensTheDialogOfTheModulesFamily()
+        public void ExecuteOpensTheDialogOfTheModulesFamily()
         {
             Form opened = null;
             string title = null, tabs = null;
@@ -87,7 +87,7 @@ namespace LANNOTRA
         }
 
         [Fact]
-        public void J2_AModuleIDTooShortIsReportedAndOpensNothing()
+        public void AModuleIDTooShortIsReportedAndOpensNothing()
         {
             StringWriter log = new StringWriter();
             TextWriter console = Console.Out;
@@ -108,7 +108,7 @@ namespace LANNOTRA
     public class Frm8KDIOTests
     {
         [Fact]
-        public void J3_J4_TheLiveViewShowsTheInputsAndAClickSwitchesAnOutput()
+        public void TheLiveViewShowsTheInputsAndAClickSwitchesAnOutput()
         {
             frm8KDIO form = new frm8KDIO(Dialog.Slot("8055", 3, 8, 8, "A5"));
             form.Show();
@@ -138,7 +138,7 @@ namespace LANNOTRA
         }
 
         [Fact]
-        public void J5_TheLowPassFilterIsSetReadBackAndShownOnOpen()
+        public void TheLowPassFilterIsSetReadBackAndShownOnOpen()
         {
             frm8KDIO form = new frm8KDIO(Dialog.Slot("8055", 4, 8, 0));
             Dialog.Find<TextBox>(form, "txtLpf").Text = "25";
@@ -153,7 +153,7 @@ namespace LANNOTRA
     public class Frm9KDOTests
     {
         [Fact]
-        public void J6_J7_J8_TheDIOModuleShowsItsInputsSwitchesAnOutputAndSetsItsFilter()
+        public void TheDIOModuleShowsItsInputsSwitchesAnOutputAndSetsItsFilter()
         {
             frm9KDO form = new frm9KDO(Dialog.Slot("9055", 5, 8, 8, "A5"));
             Dialog.Monitor(form, "ReadDIO");
@@ -177,7 +177,7 @@ namespace LANNOTRA
         }
 
         [Fact]
-        public void J9_J10_PowerOnAndSafeValuesTakeThePresentOutputs()
+        public void PowerOnAndSafeValuesTakeThePresentOutputs()
         {
             frm9KDO form = new frm9KDO(Dialog.Slot("9057", 6, 0, 16));
             Dialog.Click(form, "DO0");
@@ -213,7 +213,7 @@ namespace LANNOTRA
         }
 
         [Fact]
-        public void J11_AnUnrefreshedWatchdogTimesOutToTheSafeValueUntilReset()
+        public void AnUnrefreshedWatchdogTimesOutToTheSafeValueUntilReset()
         {
             frm9KDO form = new frm9KDO(Dialog.Slot("9057", 7, 0, 16));
             Dialog.Click(form, "DO0");
